@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds speed-based downward force to the player car and fails the level if it touches water.
+/// </summary>
+public class PlayerTriggerController : MonoBehaviour {
+    // The amount of friction to apply to the vehicle.
+    private Rigidbody rigid;
+    private float zValue; //
+    public float force;
+    // Use this for initialization
+    void Start()
+    {
+        rigid = GetComponent<Rigidbody>();
+
+    }
+
+    /// <summary>
+    /// Same downward force as the enemy cars, using its own force value.
+    /// </summary>
+    void FixedUpdate()
+    {
+        // Get the forward velocity of the vehicle
+        zValue = rigid.velocity.magnitude; //
+        // applay fricition
+        rigid.AddForce(Vector3.up * ((Mathf.Abs(zValue) * -force)) * Time.deltaTime, ForceMode.Acceleration);
+
+
+    }
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.gameObject.tag == "Water")
+        {
+            GameManager.instance.LevelFailed();
+            Destroy(gameObject, 1.0f);
+
+        }
+    }
+}
