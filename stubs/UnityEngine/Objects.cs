@@ -47,6 +47,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() where T : class => components.OfType<T>().FirstOrDefault();
+        public T[] GetComponents<T>() where T : class => components.OfType<T>().ToArray();
 
         // Awake and OnEnable follow at the next frame, so the caller can set the fields first.
         public T AddComponent<T>() where T : Component, new()
