@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -17,7 +18,10 @@ while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
 {
     var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
     if (words.Length == 0) continue;
-    if (!Command(words, words.Length > 1 ? words[1] : null)) Console.WriteLine(usage);
+    bool done;
+    try { done = Command(words, words.Length > 1 ? words[1] : null); }
+    catch (FormatException) { done = false; }
+    if (!done) Console.WriteLine(usage);
     Print();
 }
 
@@ -30,8 +34,9 @@ static bool Command(string[] words, string arg)
     {
         case "click" when arg != null:
             var scripts = Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<MonoBehaviour>());
-            var script = scripts.FirstOrDefault(s => s.GetType().GetMethod(arg)?.DeclaringType == s.GetType());
-            var method = script?.GetType().GetMethod(arg);
+            const BindingFlags own = BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly;
+            var script = scripts.FirstOrDefault(s => s.GetType().GetMethod(arg, own) != null);
+            var method = script?.GetType().GetMethod(arg, own);
             var parameters = method?.GetParameters();
             if (method == null || parameters.Length > words.Length - 2) return false;
             method.Invoke(script, parameters.Length == 0 ? null

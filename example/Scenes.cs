@@ -10,7 +10,7 @@ public static class Scenes
     {
         Engine.scenes["Splash"] = Splash;
         Engine.scenes["MainMenu"] = MainMenu;
-        Engine.scenes["Main"] = Main;
+        Engine.scenes["Main"] = Game;
     }
 
     static GameObject Make(string name, Component parent = null, bool active = true)
@@ -64,7 +64,7 @@ public static class Scenes
         cars.loading = levels.loading = Make("Loading", null, false);
     }
 
-    static void Main()
+    static void Game()
     {
         var game = Make("GameManager").AddComponent<GameManager>();
         game.levelHits = new[] { 2, 3, 4, 5, 6, 2, 3, 4, 5, 6 }; // levels 1-5 hits, 6-10 cars

@@ -12,7 +12,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public const float frameTime = 0.02f;
+        const float frameTime = 0.02f;
         // Scene name to the action that builds its objects.
         public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         public static readonly List<GameObject> objects = new List<GameObject>();
