@@ -19,7 +19,7 @@ public class ScriptTests
         Time.timeScale = 1;
     }
 
-    static string Printed(Action action)
+    internal static string Printed(Action action)
     {
         var output = new StringWriter();
         var console = Console.Out;
