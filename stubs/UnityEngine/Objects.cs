@@ -52,7 +52,7 @@ namespace UnityEngine
         // Awake and OnEnable follow at the next frame, so the caller can set the fields first.
         public T AddComponent<T>() where T : Component, new()
         {
-            var component = new T { gameObject = this, name = name };
+            var component = new T { gameObject = this };
             components.Add(component);
             return component;
         }
