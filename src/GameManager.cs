@@ -124,12 +124,13 @@ public class GameManager : MonoBehaviour {
     public void HitEnemy()
     {
         // check level count matchs to hit count and level is 1 - 5 only needed
-        if (hitCount >= levelHits[levelPrefs - 1 ] && levelPrefs <=5)
+        if (hitCount < levelHits[levelPrefs - 1 ] && levelPrefs <=5)
         {
             hitCount++;
             hitText.text = "Hit : " + hitCount + " / " + levelHits[levelPrefs - 1];
             // level complete
-            StartCoroutine(wait());
+            if (hitCount == levelHits[levelPrefs - 1])
+                StartCoroutine(wait());
 
 
         }

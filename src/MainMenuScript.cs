@@ -50,7 +50,7 @@ public class MainMenuScript : MonoBehaviour {
             RCC_Settings.Instance.useSteeringWheelForSteering = false;
         }
 
-        else if (tiltToogle)
+        else if (tiltToogle.isOn)
         {
             RCC_Settings.Instance.useAccelerometerForSteering = true;
         }

@@ -19,6 +19,9 @@ public class RCC_AIWaypointsContainer : MonoBehaviour  {
 		
 		for (int i = 0; i < waypoints.Count; i++) {
 
+			if (waypoints [i] == null)
+				continue;
+
 			Gizmos.color = new Color (0, 1, 1, .3f);
 			Gizmos.DrawSphere (waypoints [i].transform.position, 2f);				// Drawing waypoints sphere.
 			Gizmos.DrawWireSphere (waypoints [i].transform.position, 20f);			// Drawing radius of reaching any waypoint.
@@ -31,7 +34,7 @@ public class RCC_AIWaypointsContainer : MonoBehaviour  {
 				if (i < waypoints.Count - 1)
 					Gizmos.DrawLine (waypoints [i].position, waypoints [i + 1].position);
 
-				if (i < waypoints.Count - 2)
+				if (i < waypoints.Count - 2 && waypoints [waypoints.Count - 1] != null && waypoints [0] != null)
 					Gizmos.DrawLine (waypoints [waypoints.Count - 1].position, waypoints [0].position);
 
 			}
