@@ -20,7 +20,7 @@ public class EnemyTriggerScripts : MonoBehaviour {
     public ParticleSystem partilces;
 
     // The amount of friction to apply to the vehicle.
-    private float zValue; //
+    private float speed;
     public float force;
     private Rigidbody rigid;
     // Use this for initialization
@@ -94,9 +94,9 @@ public class EnemyTriggerScripts : MonoBehaviour {
     {
         // Downward force grows with speed. For example, speed 20, force 5 and deltaTime 0.02 give
         // an acceleration of 2 pointing down.
-        zValue = rigid.velocity.magnitude; //
+        speed = rigid.velocity.magnitude;
         // applay fricition
-        rigid.AddForce(Vector3.up * ((Mathf.Abs(zValue) * -force)) * Time.deltaTime, ForceMode.Acceleration);
+        rigid.AddForce(Vector3.up * (Mathf.Abs(speed) * -force) * Time.deltaTime, ForceMode.Acceleration);
 
 
     }

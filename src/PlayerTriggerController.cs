@@ -6,7 +6,7 @@ using UnityEngine;
 public class PlayerTriggerController : MonoBehaviour {
     // The amount of friction to apply to the vehicle.
     private Rigidbody rigid;
-    private float zValue; //
+    private float speed;
     public float force;
     // Use this for initialization
     void Start()
@@ -20,10 +20,10 @@ public class PlayerTriggerController : MonoBehaviour {
     /// </summary>
     void FixedUpdate()
     {
-        // Get the forward velocity of the vehicle
-        zValue = rigid.velocity.magnitude; //
+        // Get the speed of the vehicle
+        speed = rigid.velocity.magnitude;
         // applay fricition
-        rigid.AddForce(Vector3.up * ((Mathf.Abs(zValue) * -force)) * Time.deltaTime, ForceMode.Acceleration);
+        rigid.AddForce(Vector3.up * (Mathf.Abs(speed) * -force) * Time.deltaTime, ForceMode.Acceleration);
 
 
     }
