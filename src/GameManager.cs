@@ -94,11 +94,11 @@ public class GameManager : MonoBehaviour {
         GameObject playerCar = playerCars[vehicleNo];
         playerCar.SetActive(true);
         // assign car spawn point randomly
-        int value = Random.Range(0, playerCarSpawnPoints.Length);
+        int spawnIndex = Random.Range(0, playerCarSpawnPoints.Length);
         // The same random index is used for position and rotation, so the car faces the way its
         // spawn point does.
-        playerCar.transform.position = playerCarSpawnPoints[value].position;
-        playerCar.transform.rotation = playerCarSpawnPoints[value].rotation;
+        playerCar.transform.position = playerCarSpawnPoints[spawnIndex].position;
+        playerCar.transform.rotation = playerCarSpawnPoints[spawnIndex].rotation;
         // assign his play posiotion and rotation
         heli.transform.position = playerCar.transform.position;
         // intialize Timwr
@@ -179,7 +179,7 @@ public class GameManager : MonoBehaviour {
             
            // enemyCars needs at least as many entries as levelHits for this level. Two cars can
            // draw the same waypoint.
-           enemyRand = UnityEngine.Random.Range(0, RCC_AIWaypointsContainer.instance.waypoints.Count);
+           enemyRand = Random.Range(0, RCC_AIWaypointsContainer.instance.waypoints.Count);
             enemyCars[i].SetActive(true);
             enemyCars[i].transform.position = RCC_AIWaypointsContainer.instance.waypoints[enemyRand].position;
 
@@ -221,10 +221,7 @@ public class GameManager : MonoBehaviour {
             else
             {
                 // For example, 125.7 seconds reads "2:05".
-                string addTime = string.Format("{0}:{1:00}", (int)(myTime / 60), (int)(myTime % 60));
-
-
-                timeText.text = addTime;
+                timeText.text = string.Format("{0}:{1:00}", (int)(myTime / 60), (int)(myTime % 60));
             }
         }
             
