@@ -39,7 +39,7 @@ public class GameManager : MonoBehaviour {
     private int enemyRand;
     // level hits no.of cars
     private int hitCount;
-    private int levelPrefs;
+    private int levelNumber;
     
     private bool isGameOver;
     // level time initialize 
@@ -56,7 +56,7 @@ public class GameManager : MonoBehaviour {
         vehicleNo = VehcileSelectionScript.vehcileindex;
         // inintialize level
        
-        levelPrefs = LevelSelcectionScript.selectedLevelNumber;
+        levelNumber = LevelSelcectionScript.selectedLevelNumber;
         // enable freez game
         Time.timeScale = 1;
     }
@@ -68,7 +68,7 @@ public class GameManager : MonoBehaviour {
         // Initialize varibles
         Initialize();
         // Check the level hits only hit level
-        if (levelPrefs <= 5)
+        if (levelNumber <= 5)
         {
           // Levels 1 to 5 spawn one car that must be hit. Higher levels spawn several cars that
           // must be wrecked.
@@ -124,12 +124,12 @@ public class GameManager : MonoBehaviour {
     public void HitEnemy()
     {
         // check level count matchs to hit count and level is 1 - 5 only needed
-        if (hitCount < levelHits[levelPrefs - 1 ] && levelPrefs <=5)
+        if (hitCount < levelHits[levelNumber - 1 ] && levelNumber <=5)
         {
             hitCount++;
-            hitText.text = "Hit : " + hitCount + " / " + levelHits[levelPrefs - 1];
+            hitText.text = "Hit : " + hitCount + " / " + levelHits[levelNumber - 1];
             // level complete
-            if (hitCount == levelHits[levelPrefs - 1])
+            if (hitCount == levelHits[levelNumber - 1])
                 StartCoroutine(wait());
 
 
@@ -150,14 +150,14 @@ public class GameManager : MonoBehaviour {
         // number of cars, and the level ends when the count reaches it.
         hitCount++;
         // level hit cars
-        if (levelPrefs <= 5)
+        if (levelNumber <= 5)
         {
-            hitText.text = "Hits: " + hitCount + " / " + levelHits[levelPrefs - 1];
+            hitText.text = "Hits: " + hitCount + " / " + levelHits[levelNumber - 1];
         }
         // levle destroy cars
-        else if (levelPrefs > 5)
+        else if (levelNumber > 5)
         {
-            hitText.text = "Cars Destroyred : " + hitCount + " / " + levelHits[levelPrefs - 1];
+            hitText.text = "Cars Destroyred : " + hitCount + " / " + levelHits[levelNumber - 1];
             if (hitCount == levelHits[LevelSelcectionScript.selectedLevelNumber - 1])
             {
                 // Level Complete
@@ -167,13 +167,13 @@ public class GameManager : MonoBehaviour {
     }
     void PlayMultipleCarsLevels()
     {
-        // level playerpens
-        Debug.Log("level prefs"+ levelPrefs);
+        // log the level number
+        Debug.Log("level number"+ levelNumber);
         objectIveText.text = "Find The criminal cars and Destroy all cars ";
-        hitText.text = "Cars Destroyred : " + hitCount + " / " + levelHits[levelPrefs - 1];
+        hitText.text = "Cars Destroyred : " + hitCount + " / " + levelHits[levelNumber - 1];
         // spawn all cars
 
-        for (int i = 0; i <levelHits[ levelPrefs - 1]; i++)
+        for (int i = 0; i <levelHits[ levelNumber - 1]; i++)
         {
            
             
