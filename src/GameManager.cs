@@ -35,15 +35,15 @@ public class GameManager : MonoBehaviour {
     // vehicle inex index
     private int vehicleNo;
     [HideInInspector]
-    // whcih enemy index spawn
-    private int enemyRand;
+    // waypoint the enemy car spawns at
+    private int enemyWaypoint;
     // level hits no.of cars
     private int hitCount;
     private int levelNumber;
     
     private bool isGameOver;
     // level time initialize 
-    private float myTime;
+    private float timeLeft;
 
     void Awake()
     {
@@ -102,7 +102,7 @@ public class GameManager : MonoBehaviour {
         // assign his play posiotion and rotation
         heli.transform.position = playerCar.transform.position;
         // intialize Timwr
-        myTime = levelTime[LevelSelcectionScript.selectedLevelNumber - 1];
+        timeLeft = levelTime[LevelSelcectionScript.selectedLevelNumber - 1];
         heli.transform.rotation = playerCar.transform.rotation;
         // show level objective
         levelObjective.SetActive(true);
@@ -115,11 +115,11 @@ public class GameManager : MonoBehaviour {
         hitText.text = "Hit : " + hitCount + " / " + levelHits[LevelSelcectionScript.selectedLevelNumber - 1];
         objectIveText.text = "Find The criminal car in map and hit it " + levelHits[LevelSelcectionScript.selectedLevelNumber - 1] + " Times";
         // select random way point for spawn enemy car
-        enemyRand = Random.Range(0, RCC_AIWaypointsContainer.instance.waypoints.Count);
+        enemyWaypoint = Random.Range(0, RCC_AIWaypointsContainer.instance.waypoints.Count);
         // select ranodm enemy index
         GameObject enemyCar = enemyCars[Random.Range(0, enemyCars.Length)];
         enemyCar.SetActive(true);
-        enemyCar.transform.position = RCC_AIWaypointsContainer.instance.waypoints[enemyRand].position;
+        enemyCar.transform.position = RCC_AIWaypointsContainer.instance.waypoints[enemyWaypoint].position;
     }
     public void HitEnemy()
     {
@@ -179,13 +179,13 @@ public class GameManager : MonoBehaviour {
             
            // enemyCars needs at least as many entries as levelHits for this level. Two cars can
            // draw the same waypoint.
-           enemyRand = Random.Range(0, RCC_AIWaypointsContainer.instance.waypoints.Count);
+           enemyWaypoint = Random.Range(0, RCC_AIWaypointsContainer.instance.waypoints.Count);
             enemyCars[i].SetActive(true);
-            enemyCars[i].transform.position = RCC_AIWaypointsContainer.instance.waypoints[enemyRand].position;
+            enemyCars[i].transform.position = RCC_AIWaypointsContainer.instance.waypoints[enemyWaypoint].position;
 
             // The AI starts from the waypoint the car was placed at rather than from the first
             // one.
-            enemyCars[i].GetComponent<RCC_AICarController>().currentWaypoint = enemyRand;
+            enemyCars[i].GetComponent<RCC_AICarController>().currentWaypoint = enemyWaypoint;
         }
        
     }
@@ -206,22 +206,22 @@ public class GameManager : MonoBehaviour {
     // Time Calculation
     private void TimeCalculation()
     {
-        if (myTime >= 0.0f && !isGameOver)
+        if (timeLeft >= 0.0f && !isGameOver)
         {
             // Scaled deltaTime means the clock slows in slow motion and stops when time scale is
             // 0.
-            myTime -= Time.deltaTime;
+            timeLeft -= Time.deltaTime;
            
-                      if (myTime < 60)
+                      if (timeLeft < 60)
             {
 
                 // Under a minute only whole seconds show, so 42.9 reads "42Sec".
-                timeText.text = ((int)myTime).ToString() + "Sec";
+                timeText.text = ((int)timeLeft).ToString() + "Sec";
             }
             else
             {
                 // For example, 125.7 seconds reads "2:05".
-                timeText.text = string.Format("{0}:{1:00}", (int)(myTime / 60), (int)(myTime % 60));
+                timeText.text = string.Format("{0}:{1:00}", (int)(timeLeft / 60), (int)(timeLeft % 60));
             }
         }
             
@@ -284,7 +284,7 @@ public class GameManager : MonoBehaviour {
     {
         Time.timeScale = 0;
         AudioListener.volume = 0;
-        levelCompleteTime.text = ((int)myTime).ToString() + " Sec";
+        levelCompleteTime.text = ((int)timeLeft).ToString() + " Sec";
         // Need to it For Money Earning
         PlayerPrefs.SetInt("TotalEarning", PlayerPrefs.GetInt("TotalEarning") + 150);
         // unlocked levels
