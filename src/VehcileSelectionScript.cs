@@ -96,7 +96,7 @@ public class VehcileSelectionScript : MonoBehaviour
         if (PlayerPrefs.GetInt("Vehicle" + (vehcileindex + 1)) == 1)
         {
             levelSelevtinoPanel.SetActive(true);
-            this.transform.gameObject.SetActive(false);
+            gameObject.SetActive(false);
         }
         else
         {
