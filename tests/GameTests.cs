@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// The jobs of the game, through the example's scenes, clicking and colliding as the player would.
+// What the game does, through the example's scenes, clicking and colliding as the player would.
 public class GameTests
 {
     public GameTests()
